@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class AnimationControl : MonoBehaviour {
+
+    public Animator[] animator;
+	// Use this for initialization
+	void Start () {	
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+   
+    public void _animator ()
+    {
+        for (int i = 0; i < animator.Length; i++)
+        {
+            animator[i].Play(1);
+        }
+
+    }
+}

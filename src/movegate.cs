@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class movegate : MonoBehaviour {
+
+	public bool open;
+	[SerializeField]
+	float updateRate;
+	/// <summary>
+	/// Set open first: child 0 moves towards child 1 when open and towards child 2 when closed.
+	/// </summary>
+	public void GateFunctioning()
+	{
+		InvokeRepeating("gameOpen",1,updateRate);
+	}
+	void gameOpen()
+	{
+		if(open)
+		{
+			transform.GetChild(0).transform.localPosition=Vector3.MoveTowards(transform.GetChild(0).transform.localPosition,transform.GetChild(1).transform.localPosition,Time.deltaTime*0.2f);
+			// MoveTowards lands exactly on the target, so this check ends the repeating invoke.
+			if(transform.GetChild(0).transform.localPosition==transform.GetChild(1).transform.localPosition)
+			{
+				CancelInvoke("gameOpen");
+			}
+		}
+		else
+		{
+			transform.GetChild(0).transform.localPosition=Vector3.MoveTowards(transform.GetChild(0).transform.localPosition,transform.GetChild(2).transform.localPosition,Time.deltaTime*0.2f);
+			if(transform.GetChild(0).transform.localPosition==transform.GetChild(2).transform.localPosition)
+			{
+				CancelInvoke("gameOpen");
+			}
+
+		}
+	}
+
+}
