@@ -112,7 +112,7 @@ public class GamePlay : MonoBehaviour
 			return;
 			
 			RandomAd.AdLoaded = false;
-			if(!UI[3].activeSelf)
+			if(UI[3].activeSelf)
 			{
 				Pause();
 			}
