@@ -50,7 +50,7 @@ static void PlayLevel()
         Engine.Run(0.5f);
         if (GamePlay.GameStart) Hud();
     }
-    Console.WriteLine("[Panel] " + Label("LevelState/Title") + " | Next shown: " + GameObject.Find("LevelState/Next"));
+    Console.WriteLine("[Panel] " + Label("LevelState/Title") + " | Next button " + (GameObject.Find("LevelState/Next") ? "shown" : "hidden"));
     for (int i = 0; i < 3; i++, Engine.Run(1f)) Console.WriteLine("[Panel] " + Label("score_txt"));
     Console.WriteLine($"[Saved] Car1Level {PlayerPrefs.GetInt("Car1Level")} | TotalScore {PlayerPrefs.GetInt("TotalScore")} | Coin {PlayerPrefs.GetInt("Coin")}");
 }

@@ -5,6 +5,14 @@ using Xunit;
 
 public class LevelTests
 {
+    static GamePlay OutOfTime(int coins)
+    {
+        GamePlay game = Play.Level(coins: coins);
+        timer.timeLeft = 0.1f;
+        Engine.Run(0.2f);
+        return game;
+    }
+
     [Fact]
     public void StartsLevelFromLevelData()
     {
@@ -83,9 +91,7 @@ public class LevelTests
     [Fact]
     public void TimeOutOffersMoreTimeForCoins()
     {
-        GamePlay game = Play.Level(coins: 150);
-        timer.timeLeft = 0.1f;
-        Engine.Run(0.2f);
+        GamePlay game = OutOfTime(150);
         Assert.True(Play.Shown(game, 7));
         Assert.Equal(0f, Time.timeScale);
 
@@ -99,15 +105,11 @@ public class LevelTests
     [Fact]
     public void TimeUpWithoutCoinsOrWhenDeclined()
     {
-        GamePlay game = Play.Level(coins: 150);
-        timer.timeLeft = 0.1f;
-        Engine.Run(0.2f);
+        GamePlay game = OutOfTime(150);
         game.cancelMoreTime();
         Assert.Equal("TIME UP", Play.Text("LevelState/Title"));
 
-        game = Play.Level(coins: 50);
-        timer.timeLeft = 0.1f;
-        Engine.Run(0.2f);
+        game = OutOfTime(50);
         Assert.True(Play.Shown(game, 0));
         Assert.Equal("TIME UP", Play.Text("LevelState/Title"));
     }
@@ -115,9 +117,7 @@ public class LevelTests
     [Fact]
     public void TimerCallsOnceAtZeroAndCountsUpWhenSet()
     {
-        GamePlay game = Play.Level(coins: 150);
-        timer.timeLeft = 0.1f;
-        Engine.Run(0.2f);
+        GamePlay game = OutOfTime(150);
         game.SetActiveItem(new[] { 1, 3, 8 });
         Time.timeScale = 1f;
         Engine.Run(0.5f);
