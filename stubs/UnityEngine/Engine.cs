@@ -162,7 +162,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
@@ -177,7 +177,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => values[key] = value;
         public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out object v) ? (float)v : defaultValue;
         public static void SetFloat(string key, float value) => values[key] = value;
-        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) ? (string)v : defaultValue;
         public static void SetString(string key, string value) => values[key] = value;
         public static void DeleteAll() => values.Clear();
     }
@@ -209,7 +208,7 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int sleepTimeout = -2;
+        public static int sleepTimeout;
     }
 
     public static class Handheld
@@ -221,7 +220,7 @@ namespace UnityEngine
     {
         static readonly System.Random generator = new System.Random();
         /// <summary>max is exclusive.</summary>
-        public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
+        public static int Range(int min, int max) => generator.Next(min, max);
     }
 
     public static class Mathf
