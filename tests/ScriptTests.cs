@@ -131,6 +131,15 @@ public class PropTests
 
 public class AnimalTests
 {
+    /// <summary>An animal with its four animation states, a NavMeshAgent and AIAnimal.</summary>
+    static AIAnimal Beast(string name)
+    {
+        var animation = Scenes.Make<Animation>(name);
+        foreach (string state in new[] { "idle", "walk", "run", "die" }) animation.AddState(state);
+        animation.gameObject.AddComponent<NavMeshAgent>();
+        return animation.gameObject.AddComponent<AIAnimal>();
+    }
+
     static AIAnimal Animal(AIAnimal.AnimalType type)
     {
         Engine.NewScene();
@@ -140,10 +149,7 @@ public class AnimalTests
             Scenes.Make("A", group).transform.position = new Vector3(g * 10, 0, 0);
             Scenes.Make("B", group).transform.position = new Vector3(g * 10, 0, 10);
         }
-        var animation = Scenes.Make<Animation>("Deer");
-        foreach (string state in new[] { "idle", "walk", "run", "die" }) animation.AddState(state);
-        animation.gameObject.AddComponent<NavMeshAgent>();
-        AIAnimal animal = animation.gameObject.AddComponent<AIAnimal>();
+        AIAnimal animal = Beast("Deer");
         animal.waypointsNumber = 2;
         animal.walkSpeed = 2;
         animal.runSpeed = 6;
@@ -209,12 +215,9 @@ public class AnimalTests
     static EnemyHealthSystem Prey(GamePlay game)
     {
         Scenes.Make("A", Scenes.Make("Group_0", null, "wayPoint"));
-        var animation = Scenes.Make<Animation>("Bear");
-        foreach (string state in new[] { "idle", "walk", "run", "die" }) animation.AddState(state);
-        animation.gameObject.AddComponent<NavMeshAgent>();
-        animation.gameObject.AddComponent<AIAnimal>();
-        animation.gameObject.AddComponent<bl_MiniMapItem>();
-        var health = Scenes.Make<EnemyHealthSystem>("HitBox", animation.gameObject);
+        GameObject animal = Beast("Bear").gameObject;
+        animal.AddComponent<bl_MiniMapItem>();
+        var health = Scenes.Make<EnemyHealthSystem>("HitBox", animal);
         health.gameObject.AddComponent<CapsuleCollider>();
         health.canvas = Scenes.Make<Canvas>("Bar", health.gameObject);
         health.healthBar = Scenes.Make<Image>("Fill", health.gameObject);
