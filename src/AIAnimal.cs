@@ -42,6 +42,7 @@ public class AIAnimal : MonoBehaviour {
 			if (number == waypointsNumber) 
 			{
 				waypoint=fooObj;
+				NextDest= UnityEngine.Random.Range(0,waypoint.transform.childCount);
 			}
 		}
 	}

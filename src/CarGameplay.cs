@@ -153,6 +153,7 @@ public class CarGameplay : MonoBehaviour
                 {
                     StartCoroutine( player_State.collisioneffect(collision.relativeVelocity.magnitude * 3));
                     Handheld.Vibrate();
+                    break;
                 }
                 Handheld.Vibrate();
             }

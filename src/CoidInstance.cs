@@ -28,6 +28,8 @@ public class CoidInstance : MonoBehaviour {
         currentCoint++;
         if (currentCoint < coinChilds.Length)
             StartCoroutine(animationDelay());
+        else
+            this.gameObject.SetActive(false);
     }
 
     void LoadCoinInCurve() {
@@ -71,7 +73,7 @@ public class CoidInstance : MonoBehaviour {
         parentObject.transform.localRotation = transform.localRotation;
         if(anim)
             StartCoroutine(animationDelay());
-
-        this.gameObject.SetActive(false);
+        else
+            this.gameObject.SetActive(false);
     }
 }

@@ -223,9 +223,9 @@ public class GUIConrtol_note : MonoBehaviour
 
     void TextReaderState()
     {
-        // Each line is "name,?,label,label,label". Every line, including an empty one after a
-        // trailing newline, needs column 2 + language index.
-        string[] stateList1 = stateList.text.Split('\n');
+        // Each line is "name,?,label,label,label". Every line needs column 2 + language index;
+        // a trailing newline is trimmed first.
+        string[] stateList1 = stateList.text.TrimEnd().Split('\n');
         stateName = new string[stateList1.Length];
         stateLabelName = new string[stateList1.Length];
         for (int i = 0; i < stateList1.Length; i++)

@@ -510,6 +510,8 @@ public class GamePlay : MonoBehaviour
 			return;
 		}
 		life += 50;
+		int tempCoin =PlayerPrefs.GetInt("Coin");
+		PlayerPrefs.SetInt("Coin", tempCoin - 100);
 		tempObj =new int[]{1, 3,8 }; 
 		SetActiveItem(tempObj);	
 		lastUi = 5;

@@ -13,6 +13,7 @@ public class PlayerDetect : MonoBehaviour {
 	{
 		if (collider.tag == "Player")
 		{
+			StopAllCoroutines();
 			StartCoroutine(delayChangeValue1(collider.gameObject));
 		}
 	}

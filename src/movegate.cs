@@ -16,7 +16,7 @@ public class movegate : MonoBehaviour {
 	{
 		if(open)
 		{
-			transform.GetChild(0).transform.localPosition=Vector3.MoveTowards(transform.GetChild(0).transform.localPosition,transform.GetChild(1).transform.localPosition,Time.deltaTime*0.2f);
+			transform.GetChild(0).transform.localPosition=Vector3.MoveTowards(transform.GetChild(0).transform.localPosition,transform.GetChild(1).transform.localPosition,updateRate*0.2f);
 			// MoveTowards lands exactly on the target, so this check ends the repeating invoke.
 			if(transform.GetChild(0).transform.localPosition==transform.GetChild(1).transform.localPosition)
 			{
@@ -25,7 +25,7 @@ public class movegate : MonoBehaviour {
 		}
 		else
 		{
-			transform.GetChild(0).transform.localPosition=Vector3.MoveTowards(transform.GetChild(0).transform.localPosition,transform.GetChild(2).transform.localPosition,Time.deltaTime*0.2f);
+			transform.GetChild(0).transform.localPosition=Vector3.MoveTowards(transform.GetChild(0).transform.localPosition,transform.GetChild(2).transform.localPosition,updateRate*0.2f);
 			if(transform.GetChild(0).transform.localPosition==transform.GetChild(2).transform.localPosition)
 			{
 				CancelInvoke("gameOpen");

@@ -43,7 +43,7 @@ static class Play
     public static void Hit(GamePlay game, string tag, float speed)
     {
         var wall = Scenes.Make("Obstacle", null, tag);
-        game.PlayerVehicle.SendMessage("OnCollisionEnter", new Collision { gameObject = wall, relativeVelocity = new Vector3(0, 0, speed) });
+        game.PlayerVehicle.SendMessage("OnCollisionEnter", new Collision { gameObject = wall, relativeVelocity = new Vector3(0, 0, speed), contacts = new ContactPoint[3] });
     }
 
     /// <summary>What the scripts log while the action runs.</summary>

@@ -29,7 +29,6 @@ public class PropTests
     public void CoinRowAppearsAndAnimatesInTurn()
     {
         CoidInstance coins = Coins(false);
-        Assert.False(coins.gameObject.activeSelf);
         Transform row = coins.transform.parent.GetChild(1);
         Assert.Equal(new[] { 2f, 4f, 6f }, Enumerable.Range(0, 3).Select(i => row.GetChild(i).position.z));
         Engine.Run(0.3f);
@@ -37,6 +36,7 @@ public class PropTests
         Assert.False(row.GetChild(2).GetComponentInChildren<Animator>().enabled);
         Engine.Run(0.4f);
         Assert.True(row.GetChild(2).GetComponentInChildren<Animator>().enabled);
+        Assert.False(coins.gameObject.activeSelf);
     }
 
     [Fact]
@@ -161,6 +161,7 @@ public class AnimalTests
     public void PatrolsItsNumberedWaypointGroup()
     {
         AIAnimal animal = Animal(AIAnimal.AnimalType.Fleet);
+        for (int i = 0; i < 1000; i++) Scenes.Make("More", GameObject.Find("Group_1"));
         Engine.Run(1f);
         NavMeshAgent agent = animal.GetComponent<NavMeshAgent>();
         Vector3 first = agent.destination;
@@ -198,6 +199,14 @@ public class AnimalTests
         Engine.Run(1.1f);
         Assert.False(animal.playerOnSight);
         Assert.True(animal.GetComponent<Animation>().IsPlaying("walk"));
+
+        detect.gameObject.SendMessage("OnTriggerEnter", player);
+        Engine.Run(0.6f);
+        detect.gameObject.SendMessage("OnTriggerExit", player);
+        Engine.Run(0.3f);
+        detect.gameObject.SendMessage("OnTriggerEnter", player);
+        Engine.Run(1.2f);
+        Assert.True(animal.playerOnSight);
     }
 
     [Fact]

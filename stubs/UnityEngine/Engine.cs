@@ -52,7 +52,8 @@ namespace UnityEngine
             for (int i = (int)Math.Round(seconds / step); i > 0; i--) Frame(step);
         }
 
-        /// <summary>One frame: Start and Update of live scripts, then coroutines, invokes and timed destroys.</summary>
+        /// <summary>One frame: Start and Update of live scripts, then coroutines (stopped once their object is
+        /// inactive), invokes and timed destroys.</summary>
         public static void Frame(float step = 0.02f)
         {
             Time.deltaTime = step * Time.timeScale;
@@ -68,7 +69,8 @@ namespace UnityEngine
                 if (Live(b)) Call(b, b.GetType().GetMethod("Update", AnyInstance), null);
             }
             foreach (Coroutine c in routines.ToArray())
-                if (!c.done && (c.waitFor == null || c.waitFor.done) && Time.now >= c.wakeAt) Step(c);
+                if (!c.owner || !c.owner.gameObject.activeInHierarchy) c.done = true;
+                else if (!c.done && (c.waitFor == null || c.waitFor.done) && Time.now >= c.wakeAt) Step(c);
             routines.RemoveAll(c => c.done);
             foreach (var call in invokes.ToArray())
             {
@@ -105,6 +107,8 @@ namespace UnityEngine
             c.wakeAt = Time.now + (yielded is WaitForSeconds w ? w.seconds : 0);
             c.waitFor = yielded as Coroutine;
         }
+
+        internal static void StopCoroutines(MonoBehaviour owner) => routines.ForEach(c => c.done |= c.owner == owner);
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat) =>
             invokes.Add((owner, method, Time.now + time, repeat));
