@@ -39,7 +39,7 @@ public class CoidInstance : MonoBehaviour {
             int angle = i * this.angle + Mathf.FloorToInt( transform.eulerAngles.y);
        
             Vector3 pos = RandomCircle(newCenter, radius, angle);
-            coinClone = Instantiate(coinPrefab, pos, Quaternion.identity) as GameObject;
+            coinClone = Instantiate(coinPrefab, pos, Quaternion.identity);
             coinClone.transform.LookAt(transform);
             coinClone.transform.eulerAngles = new Vector3(coinClone.transform.eulerAngles.x, coinClone.transform.eulerAngles.y +90, coinClone.transform.eulerAngles.z);
             coinClone.transform.parent = transform;
@@ -62,7 +62,7 @@ public class CoidInstance : MonoBehaviour {
         Vector3 euler = new Vector3(transform.eulerAngles.x,0, transform.eulerAngles.z);
         parentObject.transform.position = transform.position;
         for ( int i = 0; i < totalCoin; i++) {
-            coinClone = Instantiate(coinPrefab, coinPrefab.transform.localPosition, Quaternion.identity) as GameObject;
+            coinClone = Instantiate(coinPrefab, coinPrefab.transform.localPosition, Quaternion.identity);
             coinClone.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z+ distance*i);
             coinClone.SetActive(true);
             if(anim)

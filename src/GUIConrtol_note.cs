@@ -90,7 +90,7 @@ public class GUIConrtol_note : MonoBehaviour
     {
         int btnCount = 12;
 
-        int totalPage = Mathf.CeilToInt((float)(stateName.Length) / (float)btnCount);
+        int totalPage = Mathf.CeilToInt((float)stateName.Length / btnCount);
         if (currentPage == 0)
         {
             currentPage = totalPage;

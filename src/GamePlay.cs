@@ -332,7 +332,7 @@ public class GamePlay : MonoBehaviour
 		Debug.Log(currentlevel + " currentlevel" + trollyData.propsPosition[trollyData.levelToLoad[currentlevel-1]-1][0]);
 		Instantiate(levelProps[trollyData.propsPosition[trollyData.levelToLoad[currentlevel-1]-1][0]],levelPropsPostion.transform.position,levelPropsPostion.transform.rotation);
 		
-        PlayerVehicle = Instantiate(Players[CarNumber-1], transform.position, transform.rotation) as GameObject;
+        PlayerVehicle = Instantiate(Players[CarNumber-1], transform.position, transform.rotation);
 		transform.parent = PlayerVehicle.transform;
 		
 		PlayerPrefs.SetString("carName",PlayerVehicle.name);
@@ -360,7 +360,7 @@ public class GamePlay : MonoBehaviour
 		  }
 		  else
 		  {
-			 GameObject childGo = Instantiate(Enemy_[0],_EnemyPosition.transform.GetChild(trollyData.levelPath[trollyData.levelToLoad[currentlevel-1]-1][i]).transform.position,_EnemyPosition.transform.GetChild(trollyData.levelPath[trollyData.levelToLoad[currentlevel-1]-1][i]).transform.rotation) as GameObject; 
+			 GameObject childGo = Instantiate(Enemy_[0],_EnemyPosition.transform.GetChild(trollyData.levelPath[trollyData.levelToLoad[currentlevel-1]-1][i]).transform.position,_EnemyPosition.transform.GetChild(trollyData.levelPath[trollyData.levelToLoad[currentlevel-1]-1][i]).transform.rotation); 
 			 childGo.transform.parent = EnemyContainer.transform;
 			 childGo.SetActive(false);
 			 parkingArea[parkingAreaAdded] = childGo;
