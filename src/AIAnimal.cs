@@ -36,8 +36,7 @@ public class AIAnimal : MonoBehaviour {
 		waypoints = GameObject.FindGameObjectsWithTag("wayPoint");
 		foreach (GameObject fooObj in waypoints) 
 		{
-			string fooObject=fooObj.name;
-			string[] info = fooObject.Split('_');
+			string[] info = fooObj.name.Split('_');
 			int number = int.Parse(info[1]);
 			if (number == waypointsNumber) 
 			{

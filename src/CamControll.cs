@@ -28,17 +28,13 @@ public class CamControll : MonoBehaviour {
             {
                 if (currentCamera == i)
                 {
-                    Camera c = allCam[i].GetComponent<Camera>();
-                    bool tf1 = true;
-                    allCam[i].GetComponent<AudioListener>().enabled = tf1;
-                    c.enabled = tf1;
+                    allCam[i].GetComponent<AudioListener>().enabled = true;
+                    allCam[i].GetComponent<Camera>().enabled = true;
                 }
                 else
                 {
-                    Camera c1 = allCam[i].GetComponent<Camera>();
-                    bool tf = false;
-                    allCam[i].GetComponent<AudioListener>().enabled = tf;
-                    c1.enabled = tf;
+                    allCam[i].GetComponent<AudioListener>().enabled = false;
+                    allCam[i].GetComponent<Camera>().enabled = false;
                 }
             }
             if (!positionSetteld && currentCamera == 2)

@@ -47,11 +47,10 @@ public class CoidInstance : MonoBehaviour {
     }
 
     Vector3 RandomCircle(Vector3 center, float radius, int a) {
-        float ang = a;
         Vector3 pos ;
-        pos.x = center.x + radius * Mathf.Sin(ang * Mathf.Deg2Rad);
+        pos.x = center.x + radius * Mathf.Sin(a * Mathf.Deg2Rad);
         pos.y = center.y;
-        pos.z = center.z + radius * Mathf.Cos(ang * Mathf.Deg2Rad);
+        pos.z = center.z + radius * Mathf.Cos(a * Mathf.Deg2Rad);
         return pos;
     }
 

@@ -15,8 +15,7 @@ public class NewBehaviourScript : MonoBehaviour
         Vector3 center = transform.position;
         for (int i = 0; i < numObjects; i++)
         {
-            int pos = (i * angle);
-            Vector3 spawnPos = RandomCircle(center, 1, pos);
+            Vector3 spawnPos = RandomCircle(center, 1, i * angle);
             Instantiate(prefab, spawnPos, Quaternion.identity);
         }
     }
@@ -25,12 +24,11 @@ public class NewBehaviourScript : MonoBehaviour
     {
         // angle in degrees
         Debug.Log(a);
-        var ang = a;
         Vector3 pos;
         // Sin on x and Cos on z put 0° on +z. For example, 90° gives x + 1 and z + 0.
-        pos.x = center.x + radius * Mathf.Sin(ang * Mathf.Deg2Rad);
+        pos.x = center.x + radius * Mathf.Sin(a * Mathf.Deg2Rad);
         pos.y = center.y;
-        pos.z = center.z + radius * Mathf.Cos(ang * Mathf.Deg2Rad);
+        pos.z = center.z + radius * Mathf.Cos(a * Mathf.Deg2Rad);
         return pos;
     }
 }
