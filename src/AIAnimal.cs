@@ -34,13 +34,13 @@ public class AIAnimal : MonoBehaviour {
 		// Every object tagged wayPoint must be named "<text>_<integer>", or int.Parse throws here;
 		// the one whose number equals waypointsNumber becomes the patrol group.
 		waypoints = GameObject.FindGameObjectsWithTag("wayPoint");
-		foreach (GameObject fooObj in waypoints) 
+		foreach (GameObject waypointGroup in waypoints) 
 		{
-			string[] info = fooObj.name.Split('_');
+			string[] info = waypointGroup.name.Split('_');
 			int number = int.Parse(info[1]);
 			if (number == waypointsNumber) 
 			{
-				waypoint=fooObj;
+				waypoint=waypointGroup;
 				NextDest= UnityEngine.Random.Range(0,waypoint.transform.childCount);
 			}
 		}

@@ -14,23 +14,23 @@ public class PlayerDetect : MonoBehaviour {
 		if (collider.tag == "Player")
 		{
 			StopAllCoroutines();
-			StartCoroutine(delayChangeValue1(collider.gameObject));
+			StartCoroutine(delaySightOn(collider.gameObject));
 		}
 	}
 	private void OnTriggerExit (Collider collider)
 	{
 		if (collider.tag == "Player")
 		{
-			StartCoroutine(delayChangeValue());
+			StartCoroutine(delaySightOff());
 		}
 	}
-	IEnumerator delayChangeValue ()
+	IEnumerator delaySightOff ()
 	{																				
 		yield return new WaitForSeconds (1f);
 		aianimal.Player=null;
 		aianimal.playerOnSight=false;
 	}
-	IEnumerator delayChangeValue1 (GameObject player)
+	IEnumerator delaySightOn (GameObject player)
 	{																		
 		yield return new WaitForSeconds (0.5f);
 		// Player is assigned before the flag, so AIAnimal never reads a set flag with no target.
