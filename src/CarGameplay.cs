@@ -28,7 +28,7 @@ public class CarGameplay : MonoBehaviour
         carcontroller = GetComponent<CarController>();
         gamestart = false;
         player_State = (GamePlay)FindObjectOfType(typeof(GamePlay));
-        StartCoroutine(Enemy());
+        StartCoroutine(delayStart());
         currentPlayer = PlayerPrefs.GetInt("car"); 
         carPerformanceMax[0] = carcontroller.m_FullTorqueOverAllWheels;
         carPerformanceMax[1] = carcontroller.m_Topspeed;
@@ -161,7 +161,7 @@ public class CarGameplay : MonoBehaviour
     }
 
 
-    public IEnumerator Enemy () {
+    public IEnumerator delayStart () {
 
     
         yield return new WaitForSeconds(1);

@@ -12,7 +12,7 @@ public class CoidInstance : MonoBehaviour {
     public int angle = 20 ;
     public float radius = 2;
     private int offsetAngle;
-    private int currentCoint;
+    private int currentCoin;
     // Use this for initialization
     void Start () {
         if (curve)
@@ -24,9 +24,9 @@ public class CoidInstance : MonoBehaviour {
     IEnumerator animationDelay ()
     {
         yield return new WaitForSeconds(0.2f);
-        coinChilds[currentCoint].transform.GetChild(0).gameObject.GetComponent<Animator>().enabled = true;
-        currentCoint++;
-        if (currentCoint < coinChilds.Length)
+        coinChilds[currentCoin].transform.GetChild(0).gameObject.GetComponent<Animator>().enabled = true;
+        currentCoin++;
+        if (currentCoin < coinChilds.Length)
             StartCoroutine(animationDelay());
         else
             this.gameObject.SetActive(false);
@@ -38,7 +38,7 @@ public class CoidInstance : MonoBehaviour {
             GameObject coinClone ;
             int angle = i * this.angle + Mathf.FloorToInt( transform.eulerAngles.y);
        
-            Vector3 pos = RandomCircle(newCenter, radius, angle);
+            Vector3 pos = PointOnCircle(newCenter, radius, angle);
             coinClone = Instantiate(coinPrefab, pos, Quaternion.identity);
             coinClone.transform.LookAt(transform);
             coinClone.transform.eulerAngles = new Vector3(coinClone.transform.eulerAngles.x, coinClone.transform.eulerAngles.y +90, coinClone.transform.eulerAngles.z);
@@ -46,7 +46,7 @@ public class CoidInstance : MonoBehaviour {
         }
     }
 
-    Vector3 RandomCircle(Vector3 center, float radius, int a) {
+    Vector3 PointOnCircle(Vector3 center, float radius, int a) {
         Vector3 pos ;
         pos.x = center.x + radius * Mathf.Sin(a * Mathf.Deg2Rad);
         pos.y = center.y;

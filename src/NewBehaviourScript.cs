@@ -15,12 +15,12 @@ public class NewBehaviourScript : MonoBehaviour
         Vector3 center = transform.position;
         for (int i = 0; i < numObjects; i++)
         {
-            Vector3 spawnPos = RandomCircle(center, 1, i * angle);
+            Vector3 spawnPos = PointOnCircle(center, 1, i * angle);
             Instantiate(prefab, spawnPos, Quaternion.identity);
         }
     }
 
-    Vector3 RandomCircle(Vector3 center, float radius, int a)
+    Vector3 PointOnCircle(Vector3 center, float radius, int a)
     {
         // angle in degrees
         Debug.Log(a);

@@ -10,9 +10,9 @@ public class movegate : MonoBehaviour {
 	/// </summary>
 	public void GateFunctioning()
 	{
-		InvokeRepeating("gameOpen",1,updateRate);
+		InvokeRepeating("moveGate",1,updateRate);
 	}
-	void gameOpen()
+	void moveGate()
 	{
 		if(open)
 		{
@@ -20,7 +20,7 @@ public class movegate : MonoBehaviour {
 			// MoveTowards lands exactly on the target, so this check ends the repeating invoke.
 			if(transform.GetChild(0).transform.localPosition==transform.GetChild(1).transform.localPosition)
 			{
-				CancelInvoke("gameOpen");
+				CancelInvoke("moveGate");
 			}
 		}
 		else
@@ -28,7 +28,7 @@ public class movegate : MonoBehaviour {
 			transform.GetChild(0).transform.localPosition=Vector3.MoveTowards(transform.GetChild(0).transform.localPosition,transform.GetChild(2).transform.localPosition,updateRate*0.2f);
 			if(transform.GetChild(0).transform.localPosition==transform.GetChild(2).transform.localPosition)
 			{
-				CancelInvoke("gameOpen");
+				CancelInvoke("moveGate");
 			}
 
 		}
