@@ -225,12 +225,12 @@ public class GUIConrtol_note : MonoBehaviour
     {
         // Each line is "name,?,label,label,label". Every line needs column 2 + language index;
         // a trailing newline is trimmed first.
-        string[] stateList1 = stateList.text.TrimEnd().Split('\n');
-        stateName = new string[stateList1.Length];
-        stateLabelName = new string[stateList1.Length];
-        for (int i = 0; i < stateList1.Length; i++)
+        string[] stateLines = stateList.text.TrimEnd().Split('\n');
+        stateName = new string[stateLines.Length];
+        stateLabelName = new string[stateLines.Length];
+        for (int i = 0; i < stateLines.Length; i++)
         {
-            string[] lineInfo = stateList1[i].Split(',');
+            string[] lineInfo = stateLines[i].Split(',');
             stateName[i] = lineInfo[0];
             stateLabelName[i] = lineInfo[2 + GetSystemLanguage()];
         }

@@ -136,12 +136,12 @@ public class GamePlay : MonoBehaviour
 		
 		yield return new WaitForSeconds(.1f);
 		
-		MonoBehaviour carControll =  PlayerVehicle.GetComponent("CarController") as MonoBehaviour;
-		MonoBehaviour player_controller =  PlayerVehicle.GetComponent("CarAudio") as MonoBehaviour;
-		MonoBehaviour player_controller1 =  PlayerVehicle.GetComponent("CarUserControl") as MonoBehaviour;
-		carControll.enabled = true;
-		player_controller.enabled = true;
-		player_controller1.enabled = true;
+		MonoBehaviour carController =  PlayerVehicle.GetComponent("CarController") as MonoBehaviour;
+		MonoBehaviour carAudio =  PlayerVehicle.GetComponent("CarAudio") as MonoBehaviour;
+		MonoBehaviour carUserControl =  PlayerVehicle.GetComponent("CarUserControl") as MonoBehaviour;
+		carController.enabled = true;
+		carAudio.enabled = true;
+		carUserControl.enabled = true;
 		AudioListener.volume = PlayerPrefs.GetFloat("VolumeLevel");
 		transform.GetComponent<AudioSource>().enabled = true;
 		yield return new WaitForSeconds(1f);
@@ -466,11 +466,11 @@ public class GamePlay : MonoBehaviour
 			
 	}
 	//When car collide with some object
-	public IEnumerator collisioneffect(float _life)
+	public IEnumerator collisioneffect(float damage)
 	{
 		if(life > 0)
 		{
-			life -= (int)_life;
+			life -= (int)damage;
 		}
 		if(life < 0)
 		{
@@ -659,15 +659,15 @@ public class GamePlay : MonoBehaviour
 	{
 		Debug.Log("Next");
 		PlayerPrefs.SetInt("CurrentLevel", currentlevel+1);
-		bl_SceneLoader scheneLoad = (bl_SceneLoader)FindObjectOfType(typeof(bl_SceneLoader));
-		scheneLoad.LoadLevel(Application.loadedLevelName);
+		bl_SceneLoader sceneLoader = (bl_SceneLoader)FindObjectOfType(typeof(bl_SceneLoader));
+		sceneLoader.LoadLevel(Application.loadedLevelName);
 	}
 	// Retry Active level
 	public void Retry()
 	{
 		Time.timeScale = 1;
-		bl_SceneLoader scheneLoad = (bl_SceneLoader)FindObjectOfType(typeof(bl_SceneLoader));
-		scheneLoad.LoadLevel(Application.loadedLevelName);
+		bl_SceneLoader sceneLoader = (bl_SceneLoader)FindObjectOfType(typeof(bl_SceneLoader));
+		sceneLoader.LoadLevel(Application.loadedLevelName);
 	}
 	
 	//Load level screen
@@ -676,8 +676,8 @@ public class GamePlay : MonoBehaviour
 		Debug.Log("Level");
 		Time.timeScale = 1;
 		PlayerPrefs.SetInt("UINumber", 2);
-		bl_SceneLoader scheneLoad = (bl_SceneLoader)FindObjectOfType(typeof(bl_SceneLoader));
-		scheneLoad.LoadLevel("MainMenu");
+		bl_SceneLoader sceneLoader = (bl_SceneLoader)FindObjectOfType(typeof(bl_SceneLoader));
+		sceneLoader.LoadLevel("MainMenu");
 	}
 	//Load Mainmenu scene
 	public void Menu()
@@ -685,8 +685,8 @@ public class GamePlay : MonoBehaviour
 		Debug.Log("Menu");
 		Time.timeScale = 1;
 		PlayerPrefs.SetInt("UINumber", 0);
-		bl_SceneLoader scheneLoad = (bl_SceneLoader)FindObjectOfType(typeof(bl_SceneLoader));
-		scheneLoad.LoadLevel("MainMenu");
+		bl_SceneLoader sceneLoader = (bl_SceneLoader)FindObjectOfType(typeof(bl_SceneLoader));
+		sceneLoader.LoadLevel("MainMenu");
 	}
 
 
