@@ -88,7 +88,7 @@ public class GUIConrtol_note : MonoBehaviour
     /// </summary>
     public void MotionControlBtn(int currentPage)
     {
-        int btnCount = 12;
+        int btnCount = ASelectBtn.Length;
 
         int totalPage = Mathf.CeilToInt((float)stateName.Length / btnCount);
         if (currentPage == 0)
